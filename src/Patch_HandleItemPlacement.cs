@@ -34,10 +34,11 @@ namespace ProductAlignment
             float gridSize = Productalignment.Instance.GetGridSize();
             Transform bpTransform = blueprint.transform;
 
-            // All three axes are snapped, but the logging check below compares only x and z.
+            // All three axes are snapped, and the logging check below compares all three.
             Vector3 alignedBPPos = Utils.AlignPositionToGrid(bpTransform.position, gridSize);
             // 只有真的对齐变动时才打印日志，减少日志量
             bool posChanged = !Mathf.Approximately(alignedBPPos.x, lastAlignedX) ||
+                              !Mathf.Approximately(alignedBPPos.y, lastAlignedY) ||
                               !Mathf.Approximately(alignedBPPos.z, lastAlignedZ);
 
             // Written every frame so that movement by the game between frames is snapped again.
@@ -46,6 +47,7 @@ namespace ProductAlignment
             if (posChanged)
             {
                 lastAlignedX = alignedBPPos.x;
+                lastAlignedY = alignedBPPos.y;
                 lastAlignedZ = alignedBPPos.z;
                 Productalignment.LogInfo($"蓝图位置修正为：{alignedBPPos}");
             }
@@ -54,6 +56,7 @@ namespace ProductAlignment
         /// NaN never compares equal, so the first aligned position is always logged.
         /// </summary>
         private static float lastAlignedX = float.NaN;
+        private static float lastAlignedY = float.NaN;
         private static float lastAlignedZ = float.NaN;
     }
 

@@ -52,6 +52,18 @@ public class PluginTests
     }
 
     [Fact]
+    public void FrameLogsOnlyWhenAlignedPositionChanges()
+    {
+        var inventory = new PlayerInventory();
+        inventory.HoldItem(new GameObject());
+        Frame(inventory, 1.25f, 0.5f, 4.5f);
+        var output = CaptureConsole();
+        Frame(inventory, 1.25f, 2.25f, 4.5f);
+        Frame(inventory, 1.26f, 2.24f, 4.5f);
+        Assert.Single(output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
+    }
+
+    [Fact]
     public void ServerPlacementsReceiveSnappedPosition()
     {
         var output = CaptureConsole();
